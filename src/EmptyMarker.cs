@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so it carries no state or behaviour.
+/// </summary>
+internal class EmptyMarker {}
