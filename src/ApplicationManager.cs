@@ -63,6 +63,7 @@ public class ApplicationManager :MonoBehaviour
 			SceneManager.LoadScene ("Init");
 		}
 		instance = this;
+		DontDestroyOnLoad (gameObject);
 		Debug.Log ("=== Application Startup ===");
 		//FPS
 		QualitySettings.vSyncCount = 0;  // VSyncをオフにする

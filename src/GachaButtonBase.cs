@@ -66,6 +66,9 @@ public class GachaButtonBase : MonoBehaviour {
 		ApplicationManager.instance.NowProcessButton= null;
 		
 		switch (button_id) {
+		case "GachaStart":
+			sceneManager.GachaStart();
+			break;
 		case "UnitHelpClose":
 			sceneManager.OpenGachaEnd();
 			break;
