@@ -149,7 +149,7 @@ public class TitleTests
 	{
 		Start();
 		string log = Run("tap ButtonStart", "tap ButtonLevel1", "tap ButtonQuit", "tap QuitYes", "show", "tap ButtonHelp", "tap ButtonTitleBack");
-		Assert.Equal(1, Regex.Matches(log, "ad: interstitial shown").Count);
+		Assert.Single(Regex.Matches(log, "ad: interstitial shown"));
 		Assert.Equal(4, Regex.Matches(log, "ad: banner hidden").Count);
 		Assert.Equal(3, Regex.Matches(log, "ad: banner shown").Count);
 		Assert.True(log.IndexOf("ad: interstitial shown") < log.IndexOf("scene: Title"));
