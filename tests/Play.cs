@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -46,17 +47,25 @@ static class Play
 		UnityEngine.Random.InitState(7);
 	}
 
+	public static StringWriter Log;
+
 	public static string Run(params object[] steps)
 	{
-		var output = new StringWriter();
-		Player.Program.Run(new Steps(steps), output);
-		Assert.DoesNotContain("Exception", output.ToString());
-		return output.ToString();
+		Log = new StringWriter();
+		Player.Program.Run(new Steps(steps), Log);
+		Assert.DoesNotContain("Exception", Log.ToString());
+		return Log.ToString();
 	}
 
-	public static Action Is(Func<bool> condition, string what = "")
+	// How many times the log so far holds the line.
+	public static int Count(string line)
 	{
-		return () => Assert.True(condition(), what);
+		return Log.ToString().Split('\n').Count(l => l.Trim() == line);
+	}
+
+	public static Action Is(Func<bool> condition, string what = "", [CallerLineNumber] int line = 0)
+	{
+		return () => Assert.True(condition(), "line " + line + " " + what);
 	}
 
 	public static string Saved(string key)

@@ -16,6 +16,7 @@ public class TitleTests
 		Assert.Equal(new[] { 0, 3, 4, 5, 1, 2, 16, 17 }, App.ListUserDeck);
 		Assert.True(log.IndexOf("ad: banner loaded") < log.IndexOf("ad: banner shown"));
 		Assert.Contains("scene: Title", log);
+		Assert.NotNull(UnityEngine.GameObject.Find("ApplicationManager"));
 		Assert.Contains("UI Camera/TitleMenuContainer/ButtonTitleSound: Sound:ON", log);
 	}
 

@@ -10,6 +10,7 @@ public class CriAtomSource : MonoBehaviour
 
 	public void Play(string cueName)
 	{
-		if (volume > 0) Debug.Log("se: " + cueName);
+		// A destroyed source plays nothing.
+		if (volume > 0 && this) Debug.Log("se: " + cueName);
 	}
 }
