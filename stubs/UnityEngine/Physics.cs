@@ -104,13 +104,13 @@ namespace UnityEngine
 			}
 			List<BoxCollider2D> cols = Colliders();
 			var bounds = cols.Select(c => { Vector2 a, b; c.Bounds(out a, out b); return (a, b); }).ToList();
-			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+			var now = new List<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 					if (collide[cols[i].gameObject.layer, cols[j].gameObject.layer] && Overlap(bounds[i].a, bounds[i].b, bounds[j].a, bounds[j].b))
 						now.Add((cols[i], cols[j]));
 			var previous = touching;
-			touching = now;
+			touching = new HashSet<(BoxCollider2D, BoxCollider2D)>(now);
 			foreach (var pair in now)
 			{
 				bool stay = previous.Contains(pair);
