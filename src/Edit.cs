@@ -101,20 +101,7 @@ public class Edit : MonoBehaviour {
 			helpGraphics.FindChild("ItemName").GetComponent<UILabel>().text = itemName;
 			helpGraphics.FindChild("ItemText").GetComponent<UILabel>().text = itemText;
 
-			// ユニット画像のコピーを作る
-			UI2DSprite[] originalImage = button_obj.transform.FindChild("UnitButtonGraphics/UnitPictureContainer").GetComponentsInChildren<UI2DSprite>();
-			foreach (UI2DSprite uiSPrite  in originalImage) {
-				UI2DSprite copiedSprite = NGUITools.AddWidget<UI2DSprite>(UnitHelpContainer);
-
-				copiedSprite.sprite2D = uiSPrite.sprite2D;
-				copiedSprite.color = uiSPrite.color;
-				copiedSprite.MakePixelPerfect();
-
-				copiedSprite.transform.localPosition = uiSPrite.transform.localPosition;
-				copiedSprite.transform.rotation = uiSPrite.transform.rotation;
-				copiedSprite.transform.localScale = uiSPrite.transform.localScale;
-				copiedSprite.depth = uiSPrite.depth + 2400;
-			}
+			Wave.CopyUnitPicture(button_obj,UnitHelpContainer);
 		}
 		else {
 			// ユニットの画像をすべて削除

@@ -556,21 +556,7 @@ public class Wave: MonoBehaviour {
 				
 				GameObject UnitHelpContainer = unitHelp.transform.FindChild("ButtonUnitHelp/UnitButtonGraphics/UnitPictureContainer").gameObject;
 				
-				// ユニット画像のコピーを作る
-				UI2DSprite[] originalImage = button_obj.transform.FindChild("UnitButtonGraphics/UnitPictureContainer").GetComponentsInChildren<UI2DSprite>();
-				foreach (UI2DSprite uiSPrite  in originalImage) {
-					UI2DSprite copiedSprite = NGUITools.AddWidget<UI2DSprite>(UnitHelpContainer);
-					
-					copiedSprite.sprite2D = uiSPrite.sprite2D;
-					copiedSprite.color = uiSPrite.color;
-					copiedSprite.MakePixelPerfect();
-					
-					copiedSprite.transform.localPosition = uiSPrite.transform.localPosition;
-					
-					copiedSprite.transform.rotation = uiSPrite.transform.rotation;
-					copiedSprite.transform.localScale = uiSPrite.transform.localScale;
-					copiedSprite.depth = uiSPrite.depth + 2400;
-				}
+				CopyUnitPicture(button_obj,UnitHelpContainer);
 			}
 		}
 		else {
@@ -588,6 +574,28 @@ public class Wave: MonoBehaviour {
 		
 		// Pausing makes the edit and count buttons ignore input while help is shown.
 		SetPause(set_flg);
+	}
+	
+	/// <summary>
+	/// Copies the pictures of a button's UnitPictureContainer into the help panel's container; the
+	/// deck editor's help uses it too.
+	/// </summary>
+	public static void CopyUnitPicture(GameObject button_obj,GameObject UnitHelpContainer){
+		// ユニット画像のコピーを作る
+		UI2DSprite[] originalImage = button_obj.transform.FindChild("UnitButtonGraphics/UnitPictureContainer").GetComponentsInChildren<UI2DSprite>();
+		foreach (UI2DSprite uiSPrite  in originalImage) {
+			UI2DSprite copiedSprite = NGUITools.AddWidget<UI2DSprite>(UnitHelpContainer);
+			
+			copiedSprite.sprite2D = uiSPrite.sprite2D;
+			copiedSprite.color = uiSPrite.color;
+			copiedSprite.MakePixelPerfect();
+			
+			copiedSprite.transform.localPosition = uiSPrite.transform.localPosition;
+			
+			copiedSprite.transform.rotation = uiSPrite.transform.rotation;
+			copiedSprite.transform.localScale = uiSPrite.transform.localScale;
+			copiedSprite.depth = uiSPrite.depth + 2400;
+		}
 	}
 	
 	public void SetPause(bool pause){
