@@ -89,7 +89,7 @@ public class BattleTests
 			Is(() => Text("MoneyLabel") == "￥170" && Find("Tama_Tate(Clone)/shield_hits").layer == 9),
 			Is(() => Enemy(-1, -0.4f) != null && (blocked = Enemy(1, -0.4f)) != null),
 			"wait 1", Is(() => Text("MoneyLabel") == "￥190" && All("Enemy00(Clone)").Count == 1),
-			Is(() => Mathf.Abs(blocked.transform.position.y + 0.4f) < 0.05f && Unit<Tama_Tate>("Tama_Tate(Clone)").HP == 300)));
+			Is(() => System.Math.Abs(blocked.transform.position.y + 0.4f) < 0.05f && Unit<Tama_Tate>("Tama_Tate(Clone)").HP == 300)));
 	}
 
 	[Fact]
@@ -102,7 +102,7 @@ public class BattleTests
 			Is(() => Enemy(0.6f, -1) != null), "wait 1", Is(() => Triggered(wall, "damage1") && !Triggered(wall, "damage2")),
 			"wait 2.6", Is(() => Triggered(wall, "damage4") && wall != null),
 			"wait 0.6", Is(() => wall == null && Text("UnitCountLabel") == "1"),
-			"wait 0.5", Is(() => Mathf.Abs(All("Tama_Gun(Clone)")[0].transform.position.y - Scene_.ground_y) < 0.001f)));
+			"wait 0.5", Is(() => System.Math.Abs(All("Tama_Gun(Clone)")[0].transform.position.y - Scene_.ground_y) < 0.001f)));
 		Assert.Contains("se: SE_GRASS", log);
 	}
 

@@ -20,7 +20,7 @@ public class EditTests
 			Is(() => Scene() == "Edit" && Name(0) == "Gunner＋" && Price(0) == "￥60"),
 			Is(() => Name(1) == "Shotgunner" && Price(1) == "￥80" && Name(6) == "Grass Wall"),
 			Is(() => Name(4) == "" && Price(4) == "" && Find("UnitButton 4/UnitButtonGraphics/BG").GetComponent<UI2DSprite>().color.r == 0.5f),
-			Is(() => Find("UnitButton 0/UnitButtonGraphics/UnitPictureContainer").transform.childCount == 2, "unit and item pictures"));
+			Is(() => Find("UnitButton 0/UnitButtonGraphics/UnitPictureContainer").GetComponentsInChildren<UI2DSprite>(true).Length == 2, "unit and item pictures"));
 	}
 
 	[Fact]

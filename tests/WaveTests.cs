@@ -46,10 +46,10 @@ public class WaveTests
 		Run(Steps("tap SelectUnitButton 2",
 			Is(() => Active("UnitHelp") && Text("UnitHelp/ButtonUnitHelp/UnitButtonGraphics/UnitName") == "Goblin"),
 			Is(() => Text("UnitHelp/ButtonUnitHelp/UnitButtonGraphics/UnitText") == "[000000]An enemy that marches down.[-]"),
-			Is(() => (pictures = Find("UnitHelp/ButtonUnitHelp/UnitButtonGraphics/UnitPictureContainer")).transform.childCount == 1),
+			Is(() => (pictures = Find("UnitHelp/ButtonUnitHelp/UnitButtonGraphics/UnitPictureContainer")).GetComponentsInChildren<UI2DSprite>(true).Length == 1),
 			"tap WaveAdd", Is(() => Text("WaveDisp") == "Wave 1/1", "paused under the help"),
 			"tap UnitHelpClose", Is(() => !Active("UnitHelp") && !Active("PauseBG")),
-			Is(() => pictures.transform.childCount == 0)));
+			Is(() => pictures.GetComponentsInChildren<UI2DSprite>(true).Length == 0)));
 	}
 
 	[Fact]

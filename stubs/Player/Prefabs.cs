@@ -3,22 +3,13 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using static Player.Scenes;
 
 namespace Player
 {
 	static class Prefabs
 	{
 		const int Attack = 12;
-
-		static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, int layer = 0)
-		{
-			return Scenes.Obj(name, parent, x, y, layer);
-		}
-
-		static T With<T>(GameObject go) where T : Component, new()
-		{
-			return go.AddComponent<T>();
-		}
 
 		static void Art(GameObject go, string name)
 		{

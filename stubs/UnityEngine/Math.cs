@@ -86,7 +86,6 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
 	public static class Random

@@ -65,7 +65,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public bool activeSelf { get; internal set; } = true;
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
 
@@ -224,8 +223,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string path) { return Find(path); }
-
-		public int childCount { get { return children.Count; } }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
