@@ -155,7 +155,7 @@ public class Battle : MonoBehaviour {
 		int itemID = ApplicationManager.instance.ListUserDeckItem[setUnitIndex];
 		if (itemID != -1) {
 			GameObject item = (GameObject)Instantiate(Resources.Load("Prefab/Item/"+ApplicationManager.instance.ListItemData[itemID].PrefabName));
-			item.transform.SetParent(setUnit.transform.FindChild("body"));
+			item.transform.SetParent(setUnit.transform.FindChild("body"),false);
 			tama.SetItem(itemID);
 		}
 
@@ -222,6 +222,8 @@ public class Battle : MonoBehaviour {
 	public void SetGameOver () {
 		if (game_over_flg) return;
 		game_over_flg = true;
+		// Play stops as under the quit menu; the way back to the title sets the time scale back.
+		Time.timeScale = 0f;
 		// 獲得したポイントは残す
 		ApplicationManager.instance.DataSave();
 		SetResult("GAME OVER");

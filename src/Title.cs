@@ -119,9 +119,11 @@ public class Title : MonoBehaviour {
 					SlotMenuContainer.SetActive(true);
 				} else if(CopyrightContainer.activeSelf){
 					CopyrightContainer.SetActive(false);
+					PauseBG.SetActive(false);
 					copyright_flg = false;
 				} else if(UnlockContainer.activeSelf){
 					UnlockContainer.SetActive(false);
+					PauseBG.SetActive(false);
 					unlock_flg = false;
 				} else {
 					// ポーズ用メニューが出るように

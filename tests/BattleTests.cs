@@ -46,11 +46,15 @@ public class BattleTests
 	public void AnEnemyThatLandsEndsTheStageAndKeepsThePointsEarned()
 	{
 		Start("BoueiPoint", 3);
+		string money = null;
+		float landed = 0;
 		Run(Steps(Level1, "tap ButtonDirect", "tap UnitButton 0", "touch 0 -1", "wait 40",
 			Is(() => Text("ResultMenu/ResultLabel") == "GAME OVER" && Scene_.game_over_flg && !Scene_.clear_flg && App.LevelUnlock == 0),
 			Is(() => Saved("BoueiPoint") == "" + App.BoueiPoint && App.BoueiPoint == 3 + (int.Parse(Text("MoneyLabel").Substring(1)) - 250) / 20),
-			"tap UnitButton 1", Is(() => !Active("UnitButton 1/UnitButtonGraphics/Selected")),
-			"tap ResultOK", Is(() => Scene() == "Title")));
+			Is(() => (money = Text("MoneyLabel")) != null && (landed = All("Enemy00(Clone)")[0].transform.position.y) < 0),
+			"tap UnitButton 1", "wait 3", Is(() => !Active("UnitButton 1/UnitButtonGraphics/Selected") && Time.timeScale == 0f),
+			Is(() => Text("MoneyLabel") == money && All("Enemy00(Clone)")[0].transform.position.y == landed && Saved("BoueiPoint") == "" + App.BoueiPoint),
+			"tap ResultOK", Is(() => Scene() == "Title" && Time.timeScale == 1f)));
 	}
 
 	[Fact]
@@ -81,15 +85,29 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void KenCutsWhatTouchesItsSwordAndTateShieldStopsEnemies()
+	public void KenSwingsOnlyWhenPlacedAndOnItsTimerWithItsItemOnIt()
+	{
+		// Item 1 has rate 1.2: the Swordsman's 60 becomes 72.
+		Start("ListUserDeckItem4", 1);
+		Run(Steps(Level1, "tap UnitButton 4", "touch -1 -1", Is(() => Enemy(-1, -0.4f) != null),
+			"wait 1", Is(() => Active("DirectionArrow") && All("Enemy00(Clone)").Count == 1 && Text("MoneyLabel") == "￥300"),
+			"touch -1 2", Is(() => Text("MoneyLabel") == "￥228" && Text("UnitCountLabel") == "1"),
+			Is(() => Vector3.Distance(All("Item01(Clone)")[0].transform.position, Find("Tama_Ken(Clone)/body").transform.position) < 0.001f),
+			"wait 1", Is(() => All("Enemy00(Clone)").Count == 1),
+			"wait 0.4", Is(() => All("Enemy00(Clone)").Count == 0 && Text("MoneyLabel") == "￥248"),
+			Is(() => Enemy(-1, -0.4f) != null), "wait 0.6", Is(() => All("Enemy00(Clone)").Count == 1),
+			"wait 0.4", Is(() => All("Enemy00(Clone)").Count == 0)));
+	}
+
+	[Fact]
+	public void TateShieldStopsEnemiesUntilItsHitsWearItDown()
 	{
 		Start();
 		GameObject blocked = null;
-		Run(Steps(Level1, "tap ButtonDirect", "tap UnitButton 4", "touch -1 -1", "tap UnitButton 3", "touch 1 -1",
-			Is(() => Text("MoneyLabel") == "￥170" && Find("Tama_Tate(Clone)/shield_hits").layer == 9),
-			Is(() => Enemy(-1, -0.4f) != null && (blocked = Enemy(1, -0.4f)) != null),
-			"wait 1", Is(() => Text("MoneyLabel") == "￥190" && All("Enemy00(Clone)").Count == 1),
-			Is(() => System.Math.Abs(blocked.transform.position.y + 0.4f) < 0.05f && Unit<Tama_Tate>("Tama_Tate(Clone)").HP == 300)));
+		Run(Steps(Level1, "tap ButtonDirect", "tap UnitButton 3", "touch 1 -1",
+			Is(() => Find("Tama_Tate(Clone)/shield_hits").layer == 9 && (blocked = Enemy(1, -0.4f)) != null),
+			"wait 1", Is(() => System.Math.Abs(blocked.transform.position.y + 0.4f) < 0.05f && Unit<Tama_Tate>("Tama_Tate(Clone)").HP < 300),
+			"wait 5.5", Is(() => All("Tama_Tate(Clone)").Count == 0 && Text("UnitCountLabel") == "0" && blocked.transform.position.y < -0.5f)));
 	}
 
 	[Fact]

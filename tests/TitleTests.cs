@@ -41,6 +41,15 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void TheBackKeyClosingTheUnlockMessageOrCopyrightTurnsThePauseBackgroundOff()
+	{
+		Start("LevelUnlock", 1);
+		Run(Is(() => Active("UnlockContainer") && Active("UI Camera/PauseBG")),
+			"back", Is(() => !Active("UnlockContainer") && !Active("UI Camera/PauseBG")),
+			"tap ButtonCopyright", "back", Is(() => !Active("CopyrightContainer") && !Active("UI Camera/PauseBG")));
+	}
+
+	[Fact]
 	public void LockedButtonsDoNothingAndAnOddLevelUnlockIsAnnouncedOnce()
 	{
 		Start();

@@ -53,6 +53,16 @@ public class WaveTests
 	}
 
 	[Fact]
+	public void APressOnThePauseBackgroundTogglesThePause()
+	{
+		Start("LevelUnlock", 6);
+		int ok = 0;
+		Run(Steps("tap SelectUnitButton 2", Is(() => (ok = Count("se: SE_OK")) > 0 && Active("PauseBG")),
+			"tap PauseBG", Is(() => Count("se: SE_OK") == ok + 1 && !Active("PauseBG") && Active("UnitHelp")),
+			"tap WaveAdd", Is(() => Text("WaveDisp") == "Wave 2/2")));
+	}
+
+	[Fact]
 	public void WavesAreAddedCopiedDeletedAndWalkedThrough()
 	{
 		Start("LevelUnlock", 6);

@@ -101,6 +101,18 @@ public class EventDelegate
 	internal void Execute() { callback(); }
 }
 
+// Runs its onPress delegates when its widget is pressed.
+public class UIEventTrigger : MonoBehaviour
+{
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+
+	void OnPress(bool pressed)
+	{
+		if (!pressed) return;
+		foreach (EventDelegate d in onPress.ToArray()) d.Execute();
+	}
+}
+
 public class TweenAlpha : MonoBehaviour
 {
 	public float from = 1f;

@@ -137,13 +137,16 @@ namespace Player
 				ken.se_que_name = "SE_SWORD";
 				GameObject sword = Obj("sword", go, 0, 0.35f, Attack);
 				sword.tag = "UnitAttack";
-				Box(sword, 0.5f, 0.3f);
+				BoxCollider2D blade = Box(sword, 0.5f, 0.3f);
+				blade.enabled = false;
+				go.GetComponent<Animator>().swing = blade;
 				tama = ken;
 				tama.HP = 150;
 				break;
 			default:
 				tama = With<Tama_Tate>(go);
 				Box(Obj("shield_hits", go, 0, 0.35f, 20), 0.8f, 0.2f);
+				With<Rigidbody2D>(go).isKinematic = true;
 				tama.HP = 300;
 				break;
 			}

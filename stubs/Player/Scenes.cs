@@ -204,6 +204,8 @@ namespace Player
 			wave.unitHelp = HelpPanel(ui, "UnitName", "UnitText");
 			WaveMenuButton("UnitHelpClose", wave.unitHelp, "UnitHelpClose", null, true);
 			wave.pauseBG = Panel("PauseBG", ui, false);
+			With<BoxCollider2D>(wave.pauseBG);
+			EventDelegate.Set(With<UIEventTrigger>(wave.pauseBG).onPress, wave.PauseBGPointDown);
 			wave.WaveListItem = Prefabs.WaveListItem();
 		}
 

@@ -199,15 +199,18 @@ namespace UnityEngine
 			set { localRotation = Quaternion.Euler(value); }
 		}
 
-		public void SetParent(Transform p)
+		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
 			Vector3 world = position;
 			Quaternion rot = rotation;
 			parent?.children.Remove(this);
 			parent = p;
 			p?.children.Add(this);
-			position = world;
-			rotation = rot;
+			if (worldPositionStays)
+			{
+				position = world;
+				rotation = rot;
+			}
 			if (p != null && gameObject.activeInHierarchy) Engine.Awaken(gameObject);
 		}
 

@@ -92,10 +92,22 @@ namespace UnityEngine
 			}).ToArray<Collider2D>();
 		}
 
-		// One fixed step: bodies move, then every overlapping pair whose layers collide gets
-		// OnTriggerEnter2D the first time and OnTriggerStay2D on later steps.
+		// The collider's object, and the object holding the nearest Rigidbody2D at or above it when
+		// that is another object, get the message.
+		static void Send(BoxCollider2D col, string message, BoxCollider2D other)
+		{
+			if (col.destroyed) return;
+			col.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			Transform body = col.transform;
+			while (body != null && body.GetComponent<Rigidbody2D>() == null) body = body.parent;
+			if (body != null && body != col.transform && !body.destroyed) body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+		}
+
+		// One fixed step: swings end, bodies move, then every overlapping pair whose layers collide
+		// gets OnTriggerEnter2D the first time and OnTriggerStay2D on later steps.
 		internal static void Step(float dt)
 		{
+			foreach (Animator anim in Engine.objects.SelectMany(g => g.components.OfType<Animator>()).ToList()) anim.EndSwing();
 			foreach (Rigidbody2D rb in Engine.objects.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
 			{
 				if (rb.isKinematic) continue;
@@ -115,8 +127,8 @@ namespace UnityEngine
 			{
 				bool stay = previous.Contains(pair);
 				string message = stay ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-				if (!pair.Item1.destroyed) pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
-				if (!pair.Item2.destroyed) pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
+				Send(pair.Item1, message, pair.Item2);
+				Send(pair.Item2, message, pair.Item1);
 			}
 		}
 	}

@@ -130,22 +130,37 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 	}
 
-	// A trigger whose clip ends in an animation event sends that event at the end of the frame.
+	// A trigger whose clip ends in an animation event sends that event at the end of the frame. The
+	// attack clip swings the part set as swing (a sword's collider): it takes part only while the
+	// clip plays.
 	public class Animator : Behaviour
 	{
+		const float attackClipLength = 0.25f;
 		static readonly Dictionary<string, string> clipEvents = new Dictionary<string, string> {
 			{ "release", "AnimeReleaseEnd" }, { "attack", "SetAttackFlg" }, { "delete", "DestroyMe" }, { "Open", "GachaOpenAnimeEnd" } };
 		internal HashSet<string> triggers = new HashSet<string>();
+		internal Behaviour swing;
+		float swingEnd;
 
 		public void SetTrigger(string name)
 		{
 			triggers.Add(name);
+			if (name == "attack" && swing != null)
+			{
+				swing.enabled = true;
+				swingEnd = Time.time + attackClipLength;
+			}
 			string method;
 			if (clipEvents.TryGetValue(name, out method))
 				Engine.animEvents.Add(new KeyValuePair<GameObject, string>(gameObject, method));
 		}
 
 		public void ResetTrigger(string name) { triggers.Remove(name); }
+
+		internal void EndSwing()
+		{
+			if (swing != null && Time.time >= swingEnd) swing.enabled = false;
+		}
 
 		internal override void OnCloned() { triggers = new HashSet<string>(); }
 	}
