@@ -100,7 +100,7 @@ namespace UnityEngine
 			col.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 			Transform body = col.transform;
 			while (body != null && body.GetComponent<Rigidbody2D>() == null) body = body.parent;
-			if (body != null && body != col.transform && !body.destroyed) body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			if (body != null && body != col.transform) body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// One fixed step: swings end, bodies move, then every overlapping pair whose layers collide
