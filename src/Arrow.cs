@@ -34,6 +34,8 @@ public class Arrow : MonoBehaviour
 		// Any trigger hit stops the arrow, gives a random rotation and moves it to layer 20.
 		t.localRotation = Quaternion.Euler (new Vector3 (0, 0, Random.Range (0, 360)));
 		anim.SetTrigger ("delete");
+		arrow_flg = false;
+		r2d.velocity = Vector2.zero;
 		r2d.isKinematic = true;
 		this.gameObject.layer = 20;
 	}

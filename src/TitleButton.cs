@@ -359,6 +359,10 @@ public class TitleButton : MonoBehaviour
 					// char index * 62 + second char index, giving 0 to 3843.
 					num2 += text.IndexOf(array2[k].Substring(l * 2, 1)) * 62;
 					num2 += text.IndexOf(array2[k].Substring(l * 2 + 1, 1));
+					if (text.IndexOf(array2[k].Substring(l * 2 + 1, 1)) < 0)
+					{
+						return false;
+					}
 					// The value splits into a quotient and a remainder by 200; a remainder of 0
 					// means 200 in the previous row, so 400 reads as 1 and 200, not 2 and 0.
 					int num3 = num2 / 200;
@@ -368,8 +372,8 @@ public class TitleButton : MonoBehaviour
 						num3--;
 						num4 = 200;
 					}
-					// A character missing from the alphabet gives IndexOf -1, which drives the
-					// value negative and fails these range checks.
+					// A first character missing from the alphabet gives IndexOf -1, which drives the
+					// value negative and fails these range checks; a missing second one is refused above.
 					if (num3 < 0 || num3 > 18)
 					{
 						return false;

@@ -54,8 +54,8 @@ public class Wall : MonoBehaviour {
 	protected virtual void Damaged(){
 		
 		// Once HP reaches 0 the wall goes to layer 20, but trigger callbacks can still arrive;
-		// this guard does not stop HP dropping to -1, after which it returns.
-		if(this.HP < 0){
+		// this guard ignores them.
+		if(this.HP <= 0){
 			return;
 		}
 		

@@ -24,7 +24,7 @@ private Animator anim;
 	public void OnPress(bool isPressed){
 		if (ApplicationManager.instance.SceneChangeStartFlg) return;
 		
-		if (sceneManager.paused_flg) return;
+		if (isPressed && sceneManager.paused_flg) return;
 		
 		if (isPressed) {
 			ADX2SoundManager.instance.PlaySe("SE_OK");

@@ -57,12 +57,23 @@ public class BattleTests
 			"tap ResultOK", Is(() => Scene() == "Title" && Time.timeScale == 1f)));
 	}
 
+	// An arrow that hits stops: no velocity, and its next Update keeps the turn the hit gave it.
+	static bool Stopped(GameObject arrow)
+	{
+		arrow.SendMessage("OnTriggerEnter2D", null);
+		float z = arrow.transform.localEulerAngles.z;
+		arrow.SendMessage("Update");
+		Vector2 v = arrow.GetComponent<Rigidbody2D>().velocity;
+		return v.x == 0 && v.y == 0 && arrow.transform.localEulerAngles.z == z;
+	}
+
 	[Fact]
 	public void GunFiresBurstsSanASpreadAndBombOnItsAnimation()
 	{
 		Start();
 		Run(Steps(Level1, "tap ButtonDirect", "tap UnitButton 0", "touch -1.5 -1",
 			"wait 1.6", Is(() => Count("se: SE_GUN") == 3 && All("Arrow(Clone)").All(a => a.tag == "UnitAttack")),
+			Is(() => Stopped(All("Arrow(Clone)")[0])),
 			"wait 1", Is(() => Count("se: SE_GUN") == 3),
 			"wait 0.5", Is(() => Count("se: SE_GUN") == 6),
 			"tap UnitButton 1", "touch 0 -1", "wait 1.6",
