@@ -27,18 +27,18 @@ public class TitleButton : MonoBehaviour
 
 	public void SetButtonActive(bool isActive)
 	{
-		UI2DSprite component = base.transform.Find("UnitButtonGraphics/BG").gameObject.GetComponent<UI2DSprite>();
-		UILabel component2 = base.transform.Find("UnitButtonGraphics/ButtonTitle").gameObject.GetComponent<UILabel>();
+		UI2DSprite bgSprite = transform.Find("UnitButtonGraphics/BG").gameObject.GetComponent<UI2DSprite>();
+		UILabel titleLabel = transform.Find("UnitButtonGraphics/ButtonTitle").gameObject.GetComponent<UILabel>();
 		active_flg = isActive;
 		if (active_flg)
 		{
-			component.alpha = 1f;
-			component2.alpha = 1f;
+			bgSprite.alpha = 1f;
+			titleLabel.alpha = 1f;
 		}
 		else
 		{
-			component.alpha = 0.5f;
-			component2.alpha = 0.5f;
+			bgSprite.alpha = 0.5f;
+			titleLabel.alpha = 0.5f;
 		}
 	}
 
@@ -52,15 +52,15 @@ public class TitleButton : MonoBehaviour
 		// if the release animation never finishes.
 		if (button_id == "Sound")
 		{
-			UILabel component = GameObject.Find("ButtonTitleSound").GetComponent<UILabel>();
+			UILabel soundLabel = GameObject.Find("ButtonTitleSound").GetComponent<UILabel>();
 			if (ApplicationManager.instance.SoundOnFlg == 0)
 			{
-				component.text = "Sound:ON";
+				soundLabel.text = "Sound:ON";
 				ApplicationManager.instance.SoundOnFlg = 1;
 			}
 			else
 			{
-				component.text = "Sound:OFF";
+				soundLabel.text = "Sound:OFF";
 				ApplicationManager.instance.SoundOnFlg = 0;
 			}
 			ADX2SoundManager.instance.SeOnOff(ApplicationManager.instance.SoundOnFlg);
@@ -74,7 +74,7 @@ public class TitleButton : MonoBehaviour
 	{
 		// This must stay the exact mirror of the early return in ButtonOnPress, or a pushed button
 		// could be left without its release animation.
-		if (!ApplicationManager.instance.SceneChangeStartFlg && active_flg && ((!titleScript.copyright_flg || !(button_id != "CopyrightBack")) && (!titleScript.unlock_flg || (!(button_id != "UnlockBack") || !(button_id != "PassInputBack") || !(button_id != "PassOutputBack") || !(button_id != "PassCopy") || !(button_id != "PassPaste") || !(button_id != "PassRead"))) && (!titleScript.cancel_flg || (!(button_id != "QuitNo") || !(button_id != "QuitOK"))) && (!(button_id == "Level2") || ApplicationManager.instance.LevelUnlock >= 1) && (!(button_id == "Level3") || ApplicationManager.instance.LevelUnlock >= 3) && (!(button_id == "StageEdit") || ApplicationManager.instance.LevelUnlock >= 5)))
+		if (!ApplicationManager.instance.SceneChangeStartFlg && active_flg && ((!titleScript.copyright_flg || button_id == "CopyrightBack") && (!titleScript.unlock_flg || (button_id == "UnlockBack" || button_id == "PassInputBack" || button_id == "PassOutputBack" || button_id == "PassCopy" || button_id == "PassPaste" || button_id == "PassRead")) && (!titleScript.cancel_flg || (button_id == "QuitNo" || button_id == "QuitOK")) && (button_id != "Level2" || ApplicationManager.instance.LevelUnlock >= 1) && (button_id != "Level3" || ApplicationManager.instance.LevelUnlock >= 3) && (button_id != "StageEdit" || ApplicationManager.instance.LevelUnlock >= 5)))
 		{
 			anim.SetTrigger("release");
 		}
@@ -90,17 +90,17 @@ public class TitleButton : MonoBehaviour
 		{
 		case "Start":
 		{
-			GameObject gameObject5 = GameObject.Find("UI Camera");
-			gameObject5.transform.FindChild("TitleMenuContainer").gameObject.SetActive(false);
-			gameObject5.transform.FindChild("StageMenuContainer").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("TitleMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("StageMenuContainer").gameObject.SetActive(true);
 			break;
 		}
 		case "TitleBack":
 		{
-			GameObject gameObject6 = GameObject.Find("UI Camera");
-			gameObject6.transform.FindChild("StageMenuContainer").gameObject.SetActive(false);
-			gameObject6.transform.FindChild("SlotMenuContainer").gameObject.SetActive(false);
-			gameObject6.transform.FindChild("TitleMenuContainer").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("StageMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("SlotMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("TitleMenuContainer").gameObject.SetActive(true);
 			break;
 		}
 		case "Level1":
@@ -130,33 +130,33 @@ public class TitleButton : MonoBehaviour
 			break;
 		case "Copyright":
 		{
-			GameObject gameObject4 = GameObject.Find("UI Camera");
-			gameObject4.transform.FindChild("CopyrightContainer").gameObject.SetActive(true);
-			gameObject4.transform.FindChild("PauseBG").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("CopyrightContainer").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(true);
 			titleScript.copyright_flg = true;
 			break;
 		}
 		case "CopyrightBack":
 		{
-			GameObject gameObject3 = GameObject.Find("UI Camera");
-			gameObject3.transform.FindChild("CopyrightContainer").gameObject.SetActive(false);
-			gameObject3.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("CopyrightContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.copyright_flg = false;
 			break;
 		}
 		case "UnlockBack":
 		{
-			GameObject gameObject2 = GameObject.Find("UI Camera");
-			gameObject2.transform.FindChild("UnlockContainer").gameObject.SetActive(false);
-			gameObject2.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("UnlockContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.unlock_flg = false;
 			break;
 		}
 		case "QuitNo":
 		{
-			GameObject gameObject = GameObject.Find("UI Camera");
-			gameObject.transform.FindChild("CancelMenuContainer").gameObject.SetActive(false);
-			gameObject.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("CancelMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.cancel_flg = false;
 			break;
 		}
@@ -176,18 +176,18 @@ public class TitleButton : MonoBehaviour
 				ApplicationManager.instance.ListSlotData[editStage] = string.Empty;
 				ApplicationManager.instance.DataSave();
 				titleScript.setSlotStatus();
-				GameObject gameObject7 = GameObject.Find("UI Camera");
-				gameObject7.transform.FindChild("CancelMenuContainer").gameObject.SetActive(false);
-				gameObject7.transform.FindChild("PauseBG").gameObject.SetActive(false);
+				GameObject uiCamera = GameObject.Find("UI Camera");
+				uiCamera.transform.FindChild("CancelMenuContainer").gameObject.SetActive(false);
+				uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 				titleScript.cancel_flg = false;
 				titleScript.slot_flg = false;
 				break;
 			}
 		case "StageEdit":
 		{
-			GameObject gameObject13 = GameObject.Find("UI Camera");
-			gameObject13.transform.FindChild("TitleMenuContainer").gameObject.SetActive(false);
-			gameObject13.transform.FindChild("SlotMenuContainer").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("TitleMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("SlotMenuContainer").gameObject.SetActive(true);
 			break;
 		}
 		case "Slot1":
@@ -196,19 +196,18 @@ public class TitleButton : MonoBehaviour
 		{
 			// Slot buttons are numbered from 1 while EditStage is a 0-based index, so "Slot2"
 			// gives 1.
-			int num = int.Parse(button_id.Replace("Slot", string.Empty)) - 1;
-			ApplicationManager.instance.EditStage = num;
+			ApplicationManager.instance.EditStage = int.Parse(button_id.Replace("Slot", string.Empty)) - 1;
 			titleScript.setSlotStatus();
-			GameObject gameObject11 = GameObject.Find("UI Camera");
-			gameObject11.transform.FindChild("SlotMenuContainer").gameObject.SetActive(false);
-			gameObject11.transform.FindChild("EditMenuContainer").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("SlotMenuContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("EditMenuContainer").gameObject.SetActive(true);
 			break;
 		}
 		case "SlotBack":
 		{
-			GameObject gameObject12 = GameObject.Find("UI Camera");
-			gameObject12.transform.FindChild("SlotMenuContainer").gameObject.SetActive(true);
-			gameObject12.transform.FindChild("EditMenuContainer").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("SlotMenuContainer").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("EditMenuContainer").gameObject.SetActive(false);
 			break;
 		}
 		case "SlotEdit":
@@ -227,22 +226,22 @@ public class TitleButton : MonoBehaviour
 			break;
 		case "SlotReset":
 		{
-			GameObject gameObject9 = GameObject.Find("UI Camera");
+			GameObject uiCamera = GameObject.Find("UI Camera");
 			// The slot number shown to the player is EditStage + 1 to match the 1-based button
 			// names.
-			gameObject9.transform.FindChild("CancelMenuContainer/MenuLabel").GetComponent<UILabel>().text = "スロット" + (ApplicationManager.instance.EditStage + 1) + "を初期化します。";
-			gameObject9.transform.FindChild("CancelMenuContainer").gameObject.SetActive(true);
-			gameObject9.transform.FindChild("PauseBG").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("CancelMenuContainer/MenuLabel").GetComponent<UILabel>().text = "スロット" + (ApplicationManager.instance.EditStage + 1) + "を初期化します。";
+			uiCamera.transform.FindChild("CancelMenuContainer").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(true);
 			titleScript.cancel_flg = true;
 			titleScript.slot_flg = true;
 			break;
 		}
 		case "SlotOutput":
 		{
-			GameObject gameObject7 = GameObject.Find("UI Camera");
-			gameObject7.transform.FindChild("PassOutputContainer/PasswordLabel").GetComponent<UIInput>().value = ApplicationManager.instance.ListSlotData[ApplicationManager.instance.EditStage];
-			gameObject7.transform.FindChild("PassOutputContainer").gameObject.SetActive(true);
-			gameObject7.transform.FindChild("PauseBG").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassOutputContainer/PasswordLabel").GetComponent<UIInput>().value = ApplicationManager.instance.ListSlotData[ApplicationManager.instance.EditStage];
+			uiCamera.transform.FindChild("PassOutputContainer").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(true);
 			// The output dialog reuses unlock_flg so only its own buttons respond while it is
 			// open.
 			titleScript.unlock_flg = true;
@@ -250,46 +249,46 @@ public class TitleButton : MonoBehaviour
 		}
 		case "PassCopy":
 		{
-			GameObject gameObject8 = GameObject.Find("UI Camera");
-			gameObject8.transform.FindChild("PassOutputContainer").gameObject.SetActive(false);
-			gameObject8.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassOutputContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.unlock_flg = false;
 			// The dialog is closed before copying, and the copied text is taken from the label,
 			// not from ListSlotData.
-			UniPasteBoard.SetClipBoardString(gameObject8.transform.FindChild("PassOutputContainer/PasswordLabel").GetComponent<UILabel>().text);
+			UniPasteBoard.SetClipBoardString(uiCamera.transform.FindChild("PassOutputContainer/PasswordLabel").GetComponent<UILabel>().text);
 			break;
 		}
 		case "PassOutputBack":
 		{
-			GameObject gameObject10 = GameObject.Find("UI Camera");
-			gameObject10.transform.FindChild("PassOutputContainer").gameObject.SetActive(false);
-			gameObject10.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassOutputContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.unlock_flg = false;
 			break;
 		}
 		case "SlotInput":
 		{
-			GameObject gameObject6 = GameObject.Find("UI Camera");
-			gameObject6.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UIInput>().value = string.Empty;
-			gameObject6.transform.FindChild("PassInputContainer").gameObject.SetActive(true);
-			gameObject6.transform.FindChild("PauseBG").gameObject.SetActive(true);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UIInput>().value = string.Empty;
+			uiCamera.transform.FindChild("PassInputContainer").gameObject.SetActive(true);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(true);
 			titleScript.unlock_flg = true;
 			break;
 		}
 		case "PassPaste":
 		{
-			GameObject gameObject5 = GameObject.Find("UI Camera");
-			gameObject5.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UIInput>().value = UniPasteBoard.GetClipBoardString();
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UIInput>().value = UniPasteBoard.GetClipBoardString();
 			break;
 		}
 		case "PassRead":
 		{
-			GameObject gameObject3 = GameObject.Find("UI Camera");
+			GameObject uiCamera = GameObject.Find("UI Camera");
 			// On a failed parse the dialog stays open, so the player can correct the code.
-			if (setPassToSlot(gameObject3.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UILabel>().text))
+			if (setPassToSlot(uiCamera.transform.FindChild("PassInputContainer/PasswordLabel").GetComponent<UILabel>().text))
 			{
-				gameObject3.transform.FindChild("PassInputContainer").gameObject.SetActive(false);
-				gameObject3.transform.FindChild("PauseBG").gameObject.SetActive(false);
+				uiCamera.transform.FindChild("PassInputContainer").gameObject.SetActive(false);
+				uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 				titleScript.unlock_flg = false;
 			}
 			else
@@ -300,9 +299,9 @@ public class TitleButton : MonoBehaviour
 		}
 		case "PassInputBack":
 		{
-			GameObject gameObject4 = GameObject.Find("UI Camera");
-			gameObject4.transform.FindChild("PassInputContainer").gameObject.SetActive(false);
-			gameObject4.transform.FindChild("PauseBG").gameObject.SetActive(false);
+			GameObject uiCamera = GameObject.Find("UI Camera");
+			uiCamera.transform.FindChild("PassInputContainer").gameObject.SetActive(false);
+			uiCamera.transform.FindChild("PauseBG").gameObject.SetActive(false);
 			titleScript.unlock_flg = false;
 			break;
 		}
@@ -317,77 +316,77 @@ public class TitleButton : MonoBehaviour
 	/// </summary>
 	private bool setPassToSlot(string passText)
 	{
-		string text = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
+		string dataStr = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
 		// Whitespace and line breaks picked up when pasting are stripped before decompressing; the
 		// stripped text is what gets stored.
 		passText = passText.Trim();
 		passText = passText.Replace("\r", string.Empty);
 		passText = passText.Replace("\n", string.Empty);
-		string text2 = ApplicationManager.instance.UnzipString(passText);
+		string detailStr = ApplicationManager.instance.UnzipString(passText);
 		// UnzipString signals a failure with the literal "err" instead of throwing.
-		if (text2 == "err")
+		if (detailStr == "err")
 		{
 			return false;
 		}
 		// Text before the first '@' is skipped; later fields are grouped three at a time, and a
 		// trailing group with fewer than three fields is dropped.
-		string[] array = text2.Split('@');
-		List<string> list = new List<string>();
-		int num = 0;
-		string text3 = string.Empty;
-		for (int i = 1; i < array.Length; i++)
+		string[] dataArray = detailStr.Split('@');
+		List<string> waveStrings = new List<string>();
+		int loopCount = 0;
+		string waveSetText = string.Empty;
+		for (int i = 1; i < dataArray.Length; i++)
 		{
-			text3 = text3 + "@" + array[i];
-			num++;
-			if (num == 3)
+			waveSetText = waveSetText + "@" + dataArray[i];
+			loopCount++;
+			if (loopCount == 3)
 			{
-				num = 0;
-				list.Add(text3);
-				text3 = string.Empty;
+				loopCount = 0;
+				waveStrings.Add(waveSetText);
+				waveSetText = string.Empty;
 			}
 		}
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < waveStrings.Count; j++)
 		{
-			string[] array2 = list[j].Split('@');
+			string[] waveSet = waveStrings[j].Split('@');
 			// Each field is read as pairs of characters, and any odd last character is ignored.
-			for (int k = 1; k < array2.Length; k++)
+			for (int k = 1; k < waveSet.Length; k++)
 			{
-				for (int l = 0; l < array2[k].Length / 2; l++)
+				for (int l = 0; l < waveSet[k].Length / 2; l++)
 				{
-					int num2 = 0;
+					int code = 0;
 					// Each pair is a two-digit number in base 62 over the alphabet above: first
 					// char index * 62 + second char index, giving 0 to 3843.
-					num2 += text.IndexOf(array2[k].Substring(l * 2, 1)) * 62;
-					num2 += text.IndexOf(array2[k].Substring(l * 2 + 1, 1));
-					if (text.IndexOf(array2[k].Substring(l * 2 + 1, 1)) < 0)
+					code += dataStr.IndexOf(waveSet[k].Substring(l * 2, 1)) * 62;
+					code += dataStr.IndexOf(waveSet[k].Substring(l * 2 + 1, 1));
+					if (dataStr.IndexOf(waveSet[k].Substring(l * 2 + 1, 1)) < 0)
 					{
 						return false;
 					}
 					// The value splits into a quotient and a remainder by 200; a remainder of 0
 					// means 200 in the previous row, so 400 reads as 1 and 200, not 2 and 0.
-					int num3 = num2 / 200;
-					int num4 = num2 % 200;
-					if (num4 == 0)
+					int enemyId = code / 200;
+					int enemyCount = code % 200;
+					if (enemyCount == 0)
 					{
-						num3--;
-						num4 = 200;
+						enemyId--;
+						enemyCount = 200;
 					}
 					// A first character missing from the alphabet gives IndexOf -1, which drives the
 					// value negative and fails these range checks; a missing second one is refused above.
-					if (num3 < 0 || num3 > 18)
+					if (enemyId < 0 || enemyId > 18)
 					{
 						return false;
 					}
-					if (num4 <= 0)
+					if (enemyCount <= 0)
 					{
 						return false;
 					}
 					// Rows 16 to 18 allow at most 5; all others allow at most 50.
-					if (num3 >= 16 && num4 > 5)
+					if (enemyId >= 16 && enemyCount > 5)
 					{
 						return false;
 					}
-					if (num4 > 50)
+					if (enemyCount > 50)
 					{
 						return false;
 					}
