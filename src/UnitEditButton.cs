@@ -32,7 +32,7 @@ public class UnitEditButton : MonoBehaviour
 
 	private void Awake()
 	{
-		t = base.transform;
+		t = transform;
 		anim = GetComponent<Animator>();
 		sceneManager = GameObject.Find("SceneManager").GetComponent<Edit>();
 		selected = t.FindChild("UnitButtonGraphics/Selected").gameObject;
@@ -60,15 +60,15 @@ public class UnitEditButton : MonoBehaviour
 			{
 				// Only one button can be in progress at a time; NowProcessButton is cleared in
 				// AnimeReleaseEnd.
-				if (!(ApplicationManager.instance.NowProcessButton != null))
+				if (ApplicationManager.instance.NowProcessButton == null)
 				{
-					ApplicationManager.instance.NowProcessButton = base.gameObject;
+					ApplicationManager.instance.NowProcessButton = gameObject;
 					ADX2SoundManager.instance.PlaySe("SE_OK");
 					inPointFlg = true;
 					anim.SetTrigger("push");
 				}
 			}
-			else if (inPointFlg && !(ApplicationManager.instance.NowProcessButton != base.gameObject))
+			else if (inPointFlg && ApplicationManager.instance.NowProcessButton == gameObject)
 			{
 				anim.SetTrigger("release");
 			}
@@ -83,10 +83,9 @@ public class UnitEditButton : MonoBehaviour
 			// The anchor is dropped while dragging so the button can follow the pointer; depth
 			// +100 draws it above the other slots.
 			unitButtonWidget.SetAnchor((Transform)null);
-			UIWidget[] componentsInChildren = GetComponentsInChildren<UIWidget>();
-			foreach (UIWidget uIWidget in componentsInChildren)
+			foreach (UIWidget widget in GetComponentsInChildren<UIWidget>())
 			{
-				uIWidget.depth += 100;
+				widget.depth += 100;
 			}
 		}
 	}
@@ -98,10 +97,9 @@ public class UnitEditButton : MonoBehaviour
 			// The anchor is restored and depth reduced by the same 100 so stacking returns to
 			// where it was.
 			unitButtonWidget.SetAnchor(baseAnchor);
-			UIWidget[] componentsInChildren = GetComponentsInChildren<UIWidget>();
-			foreach (UIWidget uIWidget in componentsInChildren)
+			foreach (UIWidget widget in GetComponentsInChildren<UIWidget>())
 			{
-				uIWidget.depth -= 100;
+				widget.depth -= 100;
 			}
 			anim.SetTrigger("release");
 			inPointFlg = false;
@@ -136,25 +134,25 @@ public class UnitEditButton : MonoBehaviour
 			ADX2SoundManager.instance.PlaySe("SE_CANCEL");
 			return;
 		}
-		UnitEditButton component = dropItem.GetComponent<UnitEditButton>();
-		if (component.item_button_flg)
+		UnitEditButton dropButton = dropItem.GetComponent<UnitEditButton>();
+		if (dropButton.item_button_flg)
 		{
 			// Units above ID 15 cannot carry items.
-			if (userDeckUnitID > 15 && component.EquipItemID != -1)
+			if (userDeckUnitID > 15 && dropButton.EquipItemID != -1)
 			{
 				ADX2SoundManager.instance.PlaySe("SE_CANCEL");
 				return;
 			}
 			// A dropped unit replaces the slot and removes its item; a dropped item keeps the
 			// unit.
-			if (component.userDeckUnitID != -1)
+			if (dropButton.userDeckUnitID != -1)
 			{
-				userDeckUnitID = component.userDeckUnitID;
+				userDeckUnitID = dropButton.userDeckUnitID;
 				EquipItemID = -1;
 			}
-			else if (component.EquipItemID != -1)
+			else if (dropButton.EquipItemID != -1)
 			{
-				EquipItemID = component.EquipItemID;
+				EquipItemID = dropButton.EquipItemID;
 			}
 			UpdateButtonGraphic();
 			ADX2SoundManager.instance.PlaySe("SE_EQUIP");
@@ -163,110 +161,109 @@ public class UnitEditButton : MonoBehaviour
 			// holding the same unit or the same item is cleared so each appears once.
 			for (int i = 0; i < 8; i++)
 			{
-				GameObject gameObject = GameObject.Find("UnitButton " + i);
-				if (gameObject.name == base.gameObject.name)
+				GameObject deckSlot = GameObject.Find("UnitButton " + i);
+				if (deckSlot.name == gameObject.name)
 				{
 					continue;
 				}
-				UnitEditButton component2 = gameObject.GetComponent<UnitEditButton>();
-				if (userDeckUnitID != -1 && component2.userDeckUnitID == userDeckUnitID)
+				UnitEditButton deckButton = deckSlot.GetComponent<UnitEditButton>();
+				if (userDeckUnitID != -1 && deckButton.userDeckUnitID == userDeckUnitID)
 				{
-					component2.userDeckUnitID = -1;
-					component2.EquipItemID = -1;
-					component2.UpdateButtonGraphic();
-					gameObject.GetComponent<Animator>().SetTrigger("release");
+					deckButton.userDeckUnitID = -1;
+					deckButton.EquipItemID = -1;
+					deckButton.UpdateButtonGraphic();
+					deckSlot.GetComponent<Animator>().SetTrigger("release");
 				}
-				else if (EquipItemID != -1 && component2.EquipItemID == EquipItemID)
+				else if (EquipItemID != -1 && deckButton.EquipItemID == EquipItemID)
 				{
-					component2.EquipItemID = -1;
-					component2.UpdateButtonGraphic();
-					gameObject.GetComponent<Animator>().SetTrigger("release");
+					deckButton.EquipItemID = -1;
+					deckButton.UpdateButtonGraphic();
+					deckSlot.GetComponent<Animator>().SetTrigger("release");
 				}
 			}
 			return;
 		}
 		// Dropping one deck slot on another swaps their units and items.
-		int num = userDeckUnitID;
-		int num2 = EquipItemID;
-		userDeckUnitID = component.userDeckUnitID;
-		EquipItemID = component.EquipItemID;
-		component.userDeckUnitID = num;
-		component.EquipItemID = num2;
+		int oldUnitID = userDeckUnitID;
+		int oldItemID = EquipItemID;
+		userDeckUnitID = dropButton.userDeckUnitID;
+		EquipItemID = dropButton.EquipItemID;
+		dropButton.userDeckUnitID = oldUnitID;
+		dropButton.EquipItemID = oldItemID;
 		UpdateButtonGraphic();
-		component.UpdateButtonGraphic();
+		dropButton.UpdateButtonGraphic();
 		ADX2SoundManager.instance.PlaySe("SE_EQUIP");
 		anim.SetTrigger("release");
 	}
 
 	public void UpdateButtonGraphic()
 	{
-		GameObject gameObject = null;
-		GameObject gameObject2 = t.FindChild("UnitButtonGraphics/UnitPictureContainer").gameObject;
+		GameObject unitObject = null;
+		GameObject pictureContainer = t.FindChild("UnitButtonGraphics/UnitPictureContainer").gameObject;
 		if (userDeckUnitID == -1)
 		{
 			cost_check.SetActive(true);
 			t.FindChild("UnitButtonGraphics/UnitName").GetComponent<UILabel>().text = string.Empty;
 			t.FindChild("UnitButtonGraphics/UnitPrice").GetComponent<UILabel>().text = string.Empty;
-			foreach (Transform item in gameObject2.transform)
+			foreach (Transform child in pictureContainer.transform)
 			{
-				Object.Destroy(item.gameObject);
+				Destroy(child.gameObject);
 			}
 			t.FindChild("UnitButtonGraphics/BG").GetComponent<UI2DSprite>().color = new Color(0.5f, 0.5f, 0.5f);
 			return;
 		}
 		cost_check.SetActive(false);
 		string prefabName = ApplicationManager.instance.ListUnitData[userDeckUnitID].PrefabName;
-		int num = ApplicationManager.instance.ListUnitData[userDeckUnitID].Price;
-		string text = ApplicationManager.instance.ListUnitData[userDeckUnitID].Name;
-		int result;
+		int price = ApplicationManager.instance.ListUnitData[userDeckUnitID].Price;
+		string unitName = ApplicationManager.instance.ListUnitData[userDeckUnitID].Name;
+		int enemyID;
 		// A numeric prefab name points into ListEnemyData, and such units never show an item.
-		if (int.TryParse(prefabName, out result))
+		if (int.TryParse(prefabName, out enemyID))
 		{
-			gameObject = (GameObject)Object.Instantiate(ApplicationManager.instance.ListEnemyData[result].Prefab);
-			gameObject.GetComponent<EnemyBase>().SetFriend();
-			gameObject.GetComponent<EnemyBase>().friend_flg = true;
-			gameObject.SetActive(false);
+			unitObject = (GameObject)Instantiate(ApplicationManager.instance.ListEnemyData[enemyID].Prefab);
+			unitObject.GetComponent<EnemyBase>().SetFriend();
+			unitObject.GetComponent<EnemyBase>().friend_flg = true;
+			unitObject.SetActive(false);
 		}
 		else
 		{
-			gameObject = (GameObject)Object.Instantiate(Resources.Load("Prefab/Unit/" + ApplicationManager.instance.ListUnitData[userDeckUnitID].PrefabName));
+			unitObject = (GameObject)Instantiate(Resources.Load("Prefab/Unit/" + ApplicationManager.instance.ListUnitData[userDeckUnitID].PrefabName));
 			if (EquipItemID != -1)
 			{
-				GameObject gameObject3 = (GameObject)Object.Instantiate(Resources.Load("Prefab/Item/" + ApplicationManager.instance.ListItemData[EquipItemID].PrefabName));
-				gameObject3.transform.SetParent(gameObject.transform.FindChild("body").transform);
+				GameObject itemObject = (GameObject)Instantiate(Resources.Load("Prefab/Item/" + ApplicationManager.instance.ListItemData[EquipItemID].PrefabName));
+				itemObject.transform.SetParent(unitObject.transform.FindChild("body").transform);
 				// Price is scaled by the item rate rounded to hundredths: a price of 150 with rate
 				// 1.2 gives 150 * 120 / 100 = 180.
-				num = num * (int)Mathf.Round(ApplicationManager.instance.ListItemData[EquipItemID].PriceRate * 100f) / 100;
-				text += "＋";
-				gameObject.GetComponent<TamaBase>().SetItem(EquipItemID);
+				price = price * (int)Mathf.Round(ApplicationManager.instance.ListItemData[EquipItemID].PriceRate * 100f) / 100;
+				unitName += "＋";
+				unitObject.GetComponent<TamaBase>().SetItem(EquipItemID);
 			}
 		}
-		t.FindChild("UnitButtonGraphics/UnitName").GetComponent<UILabel>().text = text;
-		t.FindChild("UnitButtonGraphics/UnitPrice").GetComponent<UILabel>().text = "￥" + num;
-		foreach (Transform item2 in gameObject2.transform)
+		t.FindChild("UnitButtonGraphics/UnitName").GetComponent<UILabel>().text = unitName;
+		t.FindChild("UnitButtonGraphics/UnitPrice").GetComponent<UILabel>().text = "￥" + price;
+		foreach (Transform child in pictureContainer.transform)
 		{
-			Object.Destroy(item2.gameObject);
+			Destroy(child.gameObject);
 		}
 		// A temporary instance is built only to copy its sprites into UI widgets; inactive child
 		// sprites are skipped, and the instance is destroyed afterwards.
-		SpriteRenderer[] componentsInChildren = gameObject.GetComponentsInChildren<SpriteRenderer>(true);
-		foreach (SpriteRenderer spriteRenderer in componentsInChildren)
+		foreach (SpriteRenderer spriteRenderer in unitObject.GetComponentsInChildren<SpriteRenderer>(true))
 		{
 			if (spriteRenderer.transform.parent == null || spriteRenderer.gameObject.activeSelf)
 			{
-				UI2DSprite uI2DSprite = NGUITools.AddWidget<UI2DSprite>(gameObject2);
-				uI2DSprite.sprite2D = spriteRenderer.sprite;
-				uI2DSprite.color = spriteRenderer.color;
-				uI2DSprite.MakePixelPerfect();
+				UI2DSprite uiSprite = NGUITools.AddWidget<UI2DSprite>(pictureContainer);
+				uiSprite.sprite2D = spriteRenderer.sprite;
+				uiSprite.color = spriteRenderer.color;
+				uiSprite.MakePixelPerfect();
 				// World positions are scaled by 0.2 to fit the button; depth 105 plus the sorting
 				// order keeps the original layering above the button art.
-				uI2DSprite.transform.position = new Vector3(uI2DSprite.transform.position.x + spriteRenderer.transform.position.x * 0.2f, uI2DSprite.transform.position.y + spriteRenderer.transform.position.y * 0.2f, 0f);
-				uI2DSprite.transform.rotation = spriteRenderer.transform.rotation;
-				uI2DSprite.transform.localScale = spriteRenderer.transform.localScale;
-				uI2DSprite.depth = 105 + spriteRenderer.sortingOrder;
+				uiSprite.transform.position = new Vector3(uiSprite.transform.position.x + spriteRenderer.transform.position.x * 0.2f, uiSprite.transform.position.y + spriteRenderer.transform.position.y * 0.2f, 0f);
+				uiSprite.transform.rotation = spriteRenderer.transform.rotation;
+				uiSprite.transform.localScale = spriteRenderer.transform.localScale;
+				uiSprite.depth = 105 + spriteRenderer.sortingOrder;
 			}
 		}
-		Object.Destroy(gameObject);
+		Destroy(unitObject);
 		t.FindChild("UnitButtonGraphics/BG").GetComponent<UI2DSprite>().color = ApplicationManager.instance.ListUnitData[userDeckUnitID].MenuColor;
 	}
 
@@ -279,7 +276,7 @@ public class UnitEditButton : MonoBehaviour
 			inPointFlg = false;
 			if (userDeckUnitID != -1 || EquipItemID != -1)
 			{
-				sceneManager.SetUnitHelp(true, base.gameObject);
+				sceneManager.SetUnitHelp(true, gameObject);
 			}
 		}
 	}
