@@ -21,8 +21,8 @@ public class UnitButton : MonoBehaviour
 
 	private void Start()
 	{
-		selected = base.transform.FindChild("UnitButtonGraphics/Selected").gameObject;
-		cost_check = base.transform.FindChild("UnitButtonGraphics/CostCheck").gameObject;
+		selected = transform.FindChild("UnitButtonGraphics/Selected").gameObject;
+		cost_check = transform.FindChild("UnitButtonGraphics/CostCheck").gameObject;
 		anim = GetComponent<Animator>();
 		sceneManager = GameObject.Find("SceneManager").GetComponent<Battle>();
 	}
@@ -33,7 +33,7 @@ public class UnitButton : MonoBehaviour
 		{
 			// If a unit is waiting for its facing to be set, a press on any unit button returns
 			// the scene to select mode first.
-			if ((bool)sceneManager.setUnit && sceneManager.setUnitDirFlg)
+			if (sceneManager.setUnit && sceneManager.setUnitDirFlg)
 			{
 				sceneManager.SetUnitSelectModeOnUnitButtonPress();
 			}
@@ -105,17 +105,17 @@ public class UnitButton : MonoBehaviour
 	{
 		// Buttons showing NoSet are left as they are; otherwise an unaffordable unit also loses
 		// its collider so it cannot be pressed.
-		if (!base.transform.FindChild("UnitButtonGraphics/NoSet").gameObject.activeSelf)
+		if (!transform.FindChild("UnitButtonGraphics/NoSet").gameObject.activeSelf)
 		{
 			if (can_buy_flg)
 			{
 				cost_check.SetActive(false);
-				base.gameObject.GetComponent<BoxCollider2D>().enabled = true;
+				gameObject.GetComponent<BoxCollider2D>().enabled = true;
 			}
 			else
 			{
 				cost_check.SetActive(true);
-				base.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+				gameObject.GetComponent<BoxCollider2D>().enabled = false;
 			}
 		}
 	}

@@ -26,18 +26,18 @@ public class WaveButtonBase : MonoBehaviour
 
 	public void SetButtonActive(bool isActive)
 	{
-		UI2DSprite component = base.transform.Find("UnitButtonGraphics/BG").gameObject.GetComponent<UI2DSprite>();
-		UILabel component2 = base.transform.Find("UnitButtonGraphics/ButtonTitle").gameObject.GetComponent<UILabel>();
+		UI2DSprite bgSprite = transform.Find("UnitButtonGraphics/BG").gameObject.GetComponent<UI2DSprite>();
+		UILabel titleLabel = transform.Find("UnitButtonGraphics/ButtonTitle").gameObject.GetComponent<UILabel>();
 		active_flg = isActive;
 		if (active_flg)
 		{
-			component.alpha = 1f;
-			component2.alpha = 1f;
+			bgSprite.alpha = 1f;
+			titleLabel.alpha = 1f;
 		}
 		else
 		{
-			component.alpha = 0.5f;
-			component2.alpha = 0.5f;
+			bgSprite.alpha = 0.5f;
+			titleLabel.alpha = 0.5f;
 		}
 	}
 
@@ -51,14 +51,14 @@ public class WaveButtonBase : MonoBehaviour
 		}
 		if (isPressed)
 		{
-			if (!(ApplicationManager.instance.NowProcessButton != null))
+			if (ApplicationManager.instance.NowProcessButton == null)
 			{
-				ApplicationManager.instance.NowProcessButton = base.gameObject;
+				ApplicationManager.instance.NowProcessButton = gameObject;
 				ADX2SoundManager.instance.PlaySe("SE_OK");
 				anim.SetTrigger("push");
 			}
 		}
-		else if (!(ApplicationManager.instance.NowProcessButton != base.gameObject))
+		else if (ApplicationManager.instance.NowProcessButton == gameObject)
 		{
 			anim.SetTrigger("release");
 		}
