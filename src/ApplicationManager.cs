@@ -238,11 +238,11 @@ public class ApplicationManager :MonoBehaviour
 			}
 			boolFirstEvent = true;
 			for (int j = 0; j < dataArray [i].Length / 2; j++) {
-				int num = 0;
-				num += dataStr.IndexOf (dataArray [i].Substring (j * 2, 1)) * 62;
-				num += dataStr.IndexOf (dataArray [i].Substring (j * 2 + 1, 1));
-				int eventId = num / 200;
-				int eventSubId1 = num % 200;
+				int code = 0;
+				code += dataStr.IndexOf (dataArray [i].Substring (j * 2, 1)) * 62;
+				code += dataStr.IndexOf (dataArray [i].Substring (j * 2 + 1, 1));
+				int eventId = code / 200;
+				int eventSubId1 = code % 200;
 				if (eventSubId1 == 0) {
 					eventId -= 1;
 					eventSubId1 = 200;

@@ -213,30 +213,30 @@ public class Wave: MonoBehaviour {
 		GameObject.Find ("WaveList").GetComponent<UIScrollView>().ResetPosition();
 		
 		// wave liste 作成
-		string waveSetList = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
+		string dataStr = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
 		
 		// Each segment after index 0 is one sub-wave: a header followed by its units.
 		string[] waveSet = ListWaveStrings[EditWave].Split('@');
 		
-		int i2 = 0;
+		int idx = 0;
 		
 		for (int i=1;i<waveSet.Length;i++) {
 			// リストに追加
 			// ウェーブを追加
-			WaveListAdd(true,i2,true,EditWave+1,i,null);
-			i2++;
+			WaveListAdd(true,idx,true,EditWave+1,i,null);
+			idx++;
 			
 			
-			// Each unit is two characters, both indexes into waveSetList: first*62 + second =
+			// Each unit is two characters, both indexes into dataStr: first*62 + second =
 			// unitID*200 + count. Example: indexes 9 and 52 give 610, unit 3 with count 10.
-			for (int i3=0;i3<waveSet[i].Length/2;i3++) {
-				int wave = 0;
+			for (int j=0;j<waveSet[i].Length/2;j++) {
+				int code = 0;
 				
-				wave += waveSetList.IndexOf(waveSet[i].Substring(i3*2  ,1)) * 62;
-				wave += waveSetList.IndexOf(waveSet[i].Substring(i3*2+1,1));
+				code += dataStr.IndexOf(waveSet[i].Substring(j*2  ,1)) * 62;
+				code += dataStr.IndexOf(waveSet[i].Substring(j*2+1,1));
 				
-				int enemyid = wave / 200;
-				int enemycount = wave % 200;
+				int enemyid = code / 200;
+				int enemycount = code % 200;
 				// 1-240 なら 240/200 = 1 -1 なので
 				// 0であれば前のユニットにもっていかないと前のユニット(1-240のケース 1=A 0-1になって）-1になる)
 				if (enemycount == 0) {
@@ -245,9 +245,9 @@ public class Wave: MonoBehaviour {
 				}
 				
 				// 敵を追加
-				WaveListAdd(false,i2,true,enemycount,0,GameObject.Find("SelectUnitButton "+enemyid));
+				WaveListAdd(false,idx,true,enemycount,0,GameObject.Find("SelectUnitButton "+enemyid));
 				
-				i2++;
+				idx++;
 				
 			}
 		}
@@ -286,7 +286,7 @@ public class Wave: MonoBehaviour {
 	/// </summary>
 	public void WaveSave(){
 		// Wave1の場合とWave2以降
-		string waveSetList = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
+		string dataStr = "Z1rc4532Tb6io9jegDOqRUIJnVQ8sACxwNtazfKYBMGHdvmLFElk0h7PypuXWS";
 		string waveSet = string.Empty;
 		
 		foreach (GameObject waveObj in ListWaveItem) {
@@ -302,15 +302,15 @@ public class Wave: MonoBehaviour {
 				
 				// Example: unit 3, count 10 gives 610, stored as characters 610/62 = 9 and 610%62
 				// = 52. A pair holds at most 61*62+61 = 3843.
-				int wave = unitID*200 + unitCount;
+				int code = unitID*200 + unitCount;
 				
-				int wave1,wave2;
+				int firstIndex,secondIndex;
 				
-				wave1 = wave/62;
-				wave2 = wave%62;
+				firstIndex = code/62;
+				secondIndex = code%62;
 				
-				waveSet += waveSetList.Substring(wave1,1);
-				waveSet += waveSetList.Substring(wave2,1);
+				waveSet += dataStr.Substring(firstIndex,1);
+				waveSet += dataStr.Substring(secondIndex,1);
 			}
 		}
 		ListWaveStrings[EditWave] = waveSet;
