@@ -15,7 +15,7 @@ public class Arrow : MonoBehaviour
 		anim = GetComponent<Animator> ();
 		r2d = GetComponent<Rigidbody2D> ();
 		// Launch direction comes from the z rotation in degrees, e.g. 90 gives (0, 1).
-		Vector2 direction = new Vector2 (Mathf.Cos (t.localEulerAngles.z * Mathf.PI / 180), Mathf.Sin (t.localEulerAngles.z * Mathf.PI / 180));
+		Vector2 direction = new Vector2 (Mathf.Cos (t.localEulerAngles.z * Mathf.Deg2Rad), Mathf.Sin (t.localEulerAngles.z * Mathf.Deg2Rad));
 		r2d.AddForce (direction * add_force);
 	}
 

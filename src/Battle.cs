@@ -110,7 +110,7 @@ public class Battle : MonoBehaviour {
 
 	private void EnemySpawn (int enemyID,int count) {
 		// 画面上端のすぐ上、フィールドの幅でランダム
-		float left = mainCamera.ScreenToWorldPoint(new Vector3(0,0,0)).x + 0.25f;
+		float left = mainCamera.ScreenToWorldPoint(Vector3.zero).x + 0.25f;
 		float right = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width,0,0)).x - 0.25f;
 		float top = mainCamera.transform.position.y + mainCamera.orthographicSize;
 		for (int i=0;i<count;i++) {

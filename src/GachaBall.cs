@@ -27,7 +27,7 @@ public class GachaBall : MonoBehaviour
 	void FixedUpdate ()
 	{
 		// Keeps the contents child upright while the ball itself spins below.
-		nt.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+		nt.rotation = Quaternion.identity;
 		if (OpenFlg == 1) {
 			// Steers toward (tx, ty), which stays at the origin here: speed changes 0.002 per step
 			// toward the target.

@@ -63,7 +63,7 @@ public class Wall : MonoBehaviour {
 		this.HP -= 1;
 		
 		// Example: with HP_MAX 10, HP 8 gives 0.8 and "damage1"; HP 2 gives 0.2 and "damage4".
-		float per = (float)HP/(float)HP_MAX;
+		float per = (float)HP/HP_MAX;
 		
 		if(this.HP == 0){
 			anim.SetTrigger("delete");
