@@ -293,9 +293,9 @@ public class ApplicationManager :MonoBehaviour
 		// 高さ１６に対して横が10以上なら丸める
 		if (Mathf.Round (num2) > 10) {
 			Debug.Log ("10:16を超えていいるので要調整");
-			float ratio = screenWidth;// 横の長さ
+			float originalWidth = screenWidth;// 横の長さ
 			screenWidth = screenHeight / 1.6f;
-			cameraWidth = screenWidth / ratio;
+			cameraWidth = screenWidth / originalWidth;
 		}
 	}
 
